@@ -1,0 +1,30 @@
+namespace Dialog.Dialogs.Service
+{
+    public abstract class DialogViewModelBase<T>
+    {
+        public string Title { get; set; }
+
+        public string? Message { get; set; }
+
+        public T? DialogResult { get; set; }
+
+        public DialogViewModelBase() : this(string.Empty, string.Empty) { }
+        public DialogViewModelBase(string title) : this(title, string.Empty) { }
+
+        public DialogViewModelBase(string title, string? message)
+        {
+            Title = title; 
+            Message = message;
+        }
+
+        public void CloseDialogWithResult(IDialogWindow dialog, T result)
+        {
+            DialogResult = result;
+            if (dialog != null)
+            {
+                dialog.DialogResult = true;
+            }
+        }
+
+    }
+}
