@@ -249,11 +249,11 @@ namespace Dialog.Dialogs.PresetDialog
         {
             if (isCheked)
             {
-                Sort(new ObservableCollection<PresetFileInfo>(PresetsList.OrderBy(p => p.LastWriteTime)));
+                Sort(new ObservableCollection<PresetFileInfo>(PresetsList.OrderBy(p => DateTime.Parse(p.LastWriteTime))));
             }
             else
             {
-                Sort(new ObservableCollection<PresetFileInfo>(PresetsList.OrderByDescending(p => p.LastWriteTime)));
+                Sort(new ObservableCollection<PresetFileInfo>(PresetsList.OrderByDescending(p => DateTime.Parse(p.LastWriteTime))));
             }
         }
 
