@@ -296,7 +296,7 @@ namespace Dialog.Dialogs.PresetDialog
                     foreach (var entry in archive.Entries)
                     {
                         if (!PresetsList.Any(preset => preset.FilePath == entry.FullName) && entry.FullName.Contains(_fileType))
-                            PresetsList.Add(new PresetFileInfo(entry.Name.Split('.')[0].ToLower(), entry.FullName, entry.LastWriteTime.DateTime.ToShortDateString(), path, true));
+                            PresetsList.Add(new PresetFileInfo(System.IO.Path.GetFileNameWithoutExtension(entry.Name).ToLower(), entry.FullName, entry.LastWriteTime.DateTime.ToShortDateString(), path, true));
                     }
                 }
             }

@@ -22,7 +22,7 @@ namespace Dialog.Dialogs.PresetDialog
 
         public PresetFileInfo(FileInfo fileInfo, bool isFactory = false)
         {
-            Name = fileInfo.Name.Split('.')[0];
+            Name = System.IO.Path.GetFileNameWithoutExtension(fileInfo.Name);
             FilePath = fileInfo.FullName;
             LastWriteTime = fileInfo.LastWriteTime.ToShortDateString();
             IsFactory = isFactory;
