@@ -324,33 +324,29 @@ namespace Dialog.Dialogs.PresetDialog
 
         private void DeleteFactoryPreset(string presetName)
         {
-            try
+            using (var fs = System.IO.File.Open(System.IO.Path.Combine(_libPath, _libName), System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite))
+            using (System.IO.Compression.ZipArchive archive = new System.IO.Compression.ZipArchive(fs, System.IO.Compression.ZipArchiveMode.Update))
             {
-                using (var fs = System.IO.File.Open(System.IO.Path.Combine(_libPath, _libName), System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite))
-                using (System.IO.Compression.ZipArchive archive = new System.IO.Compression.ZipArchive(fs, System.IO.Compression.ZipArchiveMode.Update))
+                System.IO.Compression.ZipArchiveEntry entryToDelete;
+                if (presetName == "")
                 {
-                    System.IO.Compression.ZipArchiveEntry entryToDelete;
-                    if (presetName == "")
+                    entryToDelete = archive.GetEntry(SelectedPreset.FilePath);
+                    if (entryToDelete != null)
                     {
-                        entryToDelete = archive.GetEntry(SelectedPreset.FilePath);
-                        if (entryToDelete != null)
-                        {
-                            entryToDelete.Delete();
-                            PresetsList.Remove(SelectedPreset);
-                        }
+                        entryToDelete.Delete();
+                        PresetsList.Remove(SelectedPreset);
                     }
-                    else
+                }
+                else
+                {
+                    entryToDelete = archive.GetEntry(PresetsList.First(preset => preset.Name == presetName && preset.IsFactory).FilePath);
+                    if (entryToDelete != null)
                     {
-                        entryToDelete = archive.GetEntry(PresetsList.First(preset => preset.Name == presetName && preset.IsFactory).FilePath);
-                        if (entryToDelete != null)
-                        {
-                            entryToDelete.Delete();
-                            PresetsList.Remove(PresetsList.First(preset => preset.Name == presetName && preset.IsFactory));
-                        }
+                        entryToDelete.Delete();
+                        PresetsList.Remove(PresetsList.First(preset => preset.Name == presetName && preset.IsFactory));
                     }
                 }
             }
-            catch { }
         }
 
         private void Sort(ObservableCollection<PresetFileInfo> source)
