@@ -319,7 +319,11 @@ namespace Dialog.Dialogs.PresetDialog
                     return BinarySerialization.ZipDeserialize(zip.GetEntry(name));
                 }
             }
-            catch { return null; }
+            catch
+            {
+                MessageBox.Show("This file does not exist. Please update the list of presets and try again", "Error!", MessageBoxButton.OK);
+                return null;
+            }
         }
 
         private void DeleteFactoryPreset(string presetName)
