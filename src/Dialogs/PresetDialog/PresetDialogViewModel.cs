@@ -300,7 +300,16 @@ namespace Dialog.Dialogs.PresetDialog
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                ShowError(ex.Message);
+            }
+        }
+
+        // Kept out of GetFactoryPresets, so that listing presets needs WPF only when there is an error to show.
+        private void ShowError(string message)
+        {
+            MessageBox.Show(message, "Error!", MessageBoxButton.OK);
         }
 
         private object SetFactoryPreset(string path, string name)
