@@ -411,9 +411,9 @@ namespace Dialog.Dialogs.PresetDialog
 
                     using (var fileStream = new System.IO.FileStream(path, System.IO.FileMode.OpenOrCreate))
                     using (System.IO.Compression.ZipArchive archive = new System.IO.Compression.ZipArchive(fileStream, System.IO.Compression.ZipArchiveMode.Update))
-                    using (System.IO.Stream filestream = archive.CreateEntry(PresetName + _fileType).Open())
+                    using (System.IO.Stream entryStream = archive.CreateEntry(PresetName + _fileType).Open())
                     {
-                        memoryStream.CopyTo(filestream);
+                        memoryStream.CopyTo(entryStream);
                     }
                 }
             }
