@@ -19,12 +19,12 @@ namespace Dialog.Dialogs.PresetDialog
 
         private void FilterTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            var collectionView = (CollectionView)CollectionViewSource.GetDefaultView(presetList.ItemsSource);
+            var collectionView = CollectionViewSource.GetDefaultView(presetList.ItemsSource);
             collectionView.Filter = null;
-            collectionView.Filter = ExceptionFilter;
+            collectionView.Filter = NameFilter;
         }
 
-        private bool ExceptionFilter(object obj)
+        private bool NameFilter(object obj)
         {
             bool visible = true;
             PresetFileInfo preset = obj as PresetFileInfo;
